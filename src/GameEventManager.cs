@@ -752,14 +752,14 @@ public partial class GameEventManager : MonoBehaviour {
 
 	public void CheckIsLogIn(){
 		// Sign-in is offered only after winning a new character while signed out.
-		if (!this.googlePlay.IsLogIn () && m_isNew) {
+		if (!googlePlay.IsLogIn () && m_isNew) {
 			m_signWindow.transform.localPosition 		= new Vector3 (0, 0, 0);
 		} else {
 			GoToGame ();
 		}
 	}
 	public void LogIn() {
-		this.googlePlay.LogIn (false, false);
+		googlePlay.LogIn (false, false);
 		GoToGame ();
 	}
 
