@@ -143,9 +143,9 @@ public static class Scenes
 
 		// The world
 		Obj("sky", null, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = Blank();
-		At(Obj("borderTop", null, typeof(BoxCollider2D)), 0, 8).GetComponent<BoxCollider2D>().size = new Vector2(200, 1);
-		At(Obj("borderBottom", null, typeof(BoxCollider2D)), 0, -10).GetComponent<BoxCollider2D>().size = new Vector2(200, 1);
-		At(Obj("basketPlanet", null, typeof(BoxCollider2D)), 8, 0, 8).GetComponent<BoxCollider2D>().size = new Vector2(1, 40);
+		At(Obj("borderTop", null, typeof(BoxCollider2D)), 0, 12).GetComponent<BoxCollider2D>().size = new Vector2(200, 1);
+		At(Obj("borderBottom", null, typeof(BoxCollider2D)), 0, -14).GetComponent<BoxCollider2D>().size = new Vector2(200, 1);
+		At(Obj("basketPlanet", null, typeof(BoxCollider2D)), 20, 0, 8).GetComponent<BoxCollider2D>().size = new Vector2(1, 40);
 		Obj("cloudSprite0", null);
 		Obj("cloudSprite1", null);
 		GameObject meteors = Obj("meteors", null);
@@ -260,7 +260,7 @@ public static class Scenes
 		GameObject score = Ui("ScoreMenu", null);
 		GameObject scoreCanvas = Ui("Canvas", score.transform, typeof(Canvas));
 		GameObject charButton = Btn("buttonChar", scoreCanvas.transform, () => gui.ShowCharMenu(true), "characters");
-		charButton.AddComponent<ButtonTextStates>();
+		charButton.AddComponent<ButtonTextStates>().m_color = new Color(0.5f, 0.5f, 0.5f);
 		On(charButton, EventTriggerType.PointerDown, d => charButton.GetComponent<ButtonTextStates>().ButtonDown());
 		On(charButton, EventTriggerType.PointerUp, d => charButton.GetComponent<ButtonTextStates>().ButtonUp());
 		Btn("ButtonScores", scoreCanvas.transform, gui.ScoresShow, "scores");
@@ -314,6 +314,7 @@ public static class Scenes
 		GameObject ads = Panel("ads", "text", "winText");
 		ads.transform.Find("Canvas/text").GetComponent<Text>().text = "watch_video";
 		ads.transform.Find("Canvas/text").gameObject.AddComponent<LocalizeThis>();
+		ads.transform.Find("Canvas/winText").gameObject.SetActive(false);
 		Ui("coin", ads.transform.Find("Canvas"), typeof(Image));
 		Btn("buttonAds", ads.transform.Find("Canvas"), manager.AdsClick);
 		manager.adsPref = Player.MakeAsset(ads);

@@ -177,9 +177,10 @@ public class planetManager : MonoBehaviour
         }
         else
         {
-            // On a retry the saved planets already exist, so the freeze comes after 30 steps
-            // instead of 150.
+            // On a retry the saved planets already exist, so they are moved ahead of the new
+            // basket and the freeze comes after 30 steps instead of 150.
             m_freezOffset = 30;
+            MovePlanetToStartPos();
         }
 
         m_sunTransform = GameObject.Find("sun_holder").transform;
@@ -356,8 +357,9 @@ public class planetManager : MonoBehaviour
                     m_firstFreez = false;
 
                     // The preloader's hide trigger fires only on the first freeze of this
-                    // instance.
+                    // instance; the level is ready for input from then on.
                     GameObject.Find("preloader").transform.GetChild(0).GetChild(0).gameObject.GetComponent<Animator>().SetTrigger("hide");
+                    GameSetting.isPreloading = false;
                 }
 
                 m_isFreez = true;

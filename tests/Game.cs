@@ -25,14 +25,15 @@ sealed class Game : IDisposable
 		}
 	}
 
-	public Game(params string[] args) : this(NewDataDir(), args) { }
-
-	public Game(string data, params string[] args)
+	/// <summary>Starts with the given options; without --data, in a new empty folder.</summary>
+	public Game(params string[] args)
 	{
-		Data = data;
+		int i = Array.IndexOf(args, "--data");
+		Data = i >= 0 ? args[i + 1] : NewDataDir();
+		if (i < 0) args = args.Concat(new[] { "--data", Data }).ToArray();
 		Type host = m_context.LoadFromAssemblyName(new AssemblyName("Example")).GetType("Host");
 		m_execute = host.GetMethod("Execute");
-		Capture(() => host.GetMethod("Start").Invoke(null, new object[] { args.Concat(new[] { "--data", data }).ToArray() }));
+		Capture(() => host.GetMethod("Start").Invoke(null, new object[] { args }));
 	}
 
 	public static string NewDataDir() { return Directory.CreateTempSubdirectory("game").FullName; }
@@ -59,6 +60,33 @@ sealed class Game : IDisposable
 		if (m != null) { Printed = Capture(() => { result = m.Invoke(null, args); }); return result; }
 		PropertyInfo p = t.GetProperty(member, flags);
 		return p != null ? p.GetValue(null) : t.GetField(member, flags).GetValue(null);
+	}
+
+	/// <summary>A value of an enum of the launch.</summary>
+	public object EnumValue(string assembly, string type, string value)
+	{
+		return Enum.Parse(m_context.LoadFromAssemblyName(new AssemblyName(assembly)).GetType(type, true), value);
+	}
+
+	/// <summary>A field or property of an object of the launch, public or not.</summary>
+	public static object Get(object target, string member)
+	{
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			PropertyInfo p = t.GetProperty(member, flags | BindingFlags.DeclaredOnly);
+			if (p != null) return p.GetValue(target);
+			FieldInfo f = t.GetField(member, flags | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(target);
+		}
+		throw new MissingMemberException(target.GetType().Name, member);
+	}
+
+	/// <summary>The component of the given type on the active object of that name.</summary>
+	public object Component(string objectName, string typeName)
+	{
+		object go = Static("UnityEngine", "UnityEngine.GameObject", "Find", objectName);
+		return ((System.Collections.IEnumerable)Get(go, "m_components")).Cast<object>().First(c => c.GetType().Name == typeName);
 	}
 
 	/// <summary>What the host printed during the last Static call.</summary>

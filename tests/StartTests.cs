@@ -6,7 +6,7 @@ public class StartTests
 	public void FirstStartWritesTheDefaultsAndShowsTheFirstPlayHandOnce()
 	{
 		string data = Game.NewDataDir();
-		using (Game game = new Game(data, "--seed", "1"))
+		using (Game game = new Game("--data", data, "--seed", "1"))
 		{
 			string screen = game.Run("frames 2", "show");
 			Assert.Contains("handFirstTryText: Tap and hold to fly up", screen);
@@ -18,7 +18,7 @@ public class StartTests
 		Assert.Contains("<m_isFirstPlay>false</m_isFirstPlay>", save);
 		Assert.Contains("<m_indexTempChar>-1</m_indexTempChar>", save);
 
-		using (Game again = new Game(data, "--seed", "1"))
+		using (Game again = new Game("--data", data, "--seed", "1"))
 		{
 			string screen = again.Run("frames 2", "show");
 			Assert.Contains("handAnimText: Tap", screen);
@@ -31,7 +31,7 @@ public class StartTests
 	{
 		string data = Game.NewDataDir();
 		File.WriteAllText(Path.Combine(data, "openCharData.gd"), "not xml");
-		using (Game game = new Game(data))
+		using (Game game = new Game("--data", data))
 		{
 			game.Run("frames 1");
 		}
