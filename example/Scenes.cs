@@ -82,12 +82,13 @@ public static class Scenes
 		return a;
 	}
 
-	static GameObject Character(string name, int atlasIndex)
+	static GameObject Character(string name, int index)
 	{
 		GameObject root = Obj(name, null);
 		CharData data = root.AddComponent<CharData>();
 		data.m_name = name;
-		data.m_atlasIndex = atlasIndex;
+		data.m_index = index;
+		data.m_atlasIndex = index;
 		GameObject anim = Obj("anim", root.transform);
 		Anim(anim);
 		anim.AddComponent<AnimatorManager>();
@@ -281,8 +282,11 @@ public static class Scenes
 		Btn("buttonClose", settingsCanvas.transform, gui.SettingClick, "close");
 
 		// The character menu
-		At(Obj("CharMenuContaner", null), 0, 0, 0);
-		Label("charName", Ui("CharMenu", null).transform, "");
+		// The carousel and the centred character go with the camera; the carousel moves in its
+		// canvas's units, a hundredth of the world's.
+		Transform view = GameObject.Find("Main Camera").transform;
+		Obj("CharMenuContaner", At(Obj("CharMenuCanvas", view), 0, 0, 10).transform).transform.parent.localScale = new Vector3(0.01f, 0.01f, 1);
+		Label("charName", At(Ui("CharMenu", view), 0, 0, 10).transform, "");
 		GameObject openChar = Ui("openCharCanvas", null, typeof(Canvas));
 		Label("openChar", openChar.transform, "0");
 		Label("allChar", openChar.transform, "0");
@@ -340,6 +344,7 @@ public static class Scenes
 		manager.tryCharMainPref = Player.MakeAsset(Panel("tryCharMain"));
 		GameObject tryChar = Ui("tryChar", null);
 		Ui("ImagePlace", tryChar.transform);
+		Label("tryText", tryChar.transform, "try_it", true);
 		On(tryChar, EventTriggerType.PointerClick, manager.TryCharClick);
 		manager.tryCharPref = Player.MakeAsset(tryChar);
 
@@ -376,6 +381,7 @@ public static class Scenes
 		Btn("buttonPlay", winChar.transform, manager.CheckIsLogIn, "play");
 		Btn("buttonBackWin", winChar.transform, () => manager.GoToLottery(false), "back");
 		GameObject sign = At(Ui("SignCanvas", outer.transform, typeof(Canvas), typeof(GraphicRaycaster)), -2000, 0);
+		Btn("buttonResetGift", null, manager.Reset);
 		Btn("buttonSignInLottery", sign.transform, manager.LogIn, "sign_in");
 		Btn("buttonNo", sign.transform, manager.GoToGame, "play");
 		Particles(Ui("confettiWinChar", null), 30, 2f, true, false);

@@ -7,7 +7,7 @@ public class AdsManager : MonoBehaviour {
   public string m_adUnitId;
 
   static InterstitialAd m_adMobVideo = null;
-  bool m_adClosed;
+  static bool m_adClosed;
     public bool enableTestMode = true;
 
   void Start () {
@@ -82,6 +82,7 @@ public class AdsManager : MonoBehaviour {
   /// </summary>
   static void GetCoin() {
     CharManager.coin += GameSetting.moneyForAds;
+    GameControl.Save();
     Camera.main.gameObject.GetComponent<AudioSource>().clip = Sounds.coinForAds;
     Camera.main.gameObject.GetComponent<AudioSource>().Play();
     GameEventManager.ShowEarnedCoin();

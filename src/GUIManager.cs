@@ -371,22 +371,10 @@ public partial class GUIManager : MonoBehaviour
         if (!Application.isMobilePlatform)
         {
             m_photoCard.GetComponent<RectTransform>().Find("share").Find("Screen").GetComponent<RawImage>().texture = photoCamRenderTexture;
-        }
-	}
-	
-	public void Share()
-	{
-        StartCoroutine(RealShare());
-
-        if (!Application.isMobilePlatform)
-        {
-            return;
+            yield break;
         }
 
-		
-		// On mobile this runs right after the coroutine has started, so it encodes the texture
-		// left by an earlier RealShare call; if none has finished yet, screenTexture is still
-		// null.
+		// On mobile the photo just read back is encoded and sent.
 		byte[] dataToSave = screenTexture.EncodeToPNG();
 		
 		// coz can't save to Galary.
@@ -424,6 +412,11 @@ public partial class GUIManager : MonoBehaviour
 		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share Via");
 		currentActivity.Call("startActivity", jChooser);
 		
+	}
+	
+	public void Share()
+	{
+        StartCoroutine(RealShare());
 	}
 
 	public void MainDown(bool _val)

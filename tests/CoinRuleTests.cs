@@ -29,7 +29,7 @@ public class CoinRuleTests
 	public void TheChainPassesToTheLastPlanetTouchedAndOnlyAnUnbrokenOnePaysTheBurst()
 	{
 		using Game game = new Game("--seed", "1");
-		game.Run(RunTests.Fly);
+		game.Run(Flights.Short);
 		Assert.Equal(1, game.Static("Assembly-CSharp", "CharManager", "coin"));
 		object manager = game.Component("PlanetManager", "planetManager");
 		object first = Game.Get(manager, "prevPlanetWithChain");

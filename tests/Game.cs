@@ -55,7 +55,8 @@ sealed class Game : IDisposable
 	{
 		Type t = m_context.LoadFromAssemblyName(new AssemblyName(assembly)).GetType(type, true);
 		const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-		MethodInfo m = t.GetMethods(flags).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == args.Length);
+		MethodInfo m = t.GetMethods(flags).FirstOrDefault(x => x.Name == member && x.GetParameters().Length == args.Length
+			&& x.GetParameters().Zip(args, (p, a) => a == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
 		object result = null;
 		if (m != null) { Printed = Capture(() => { result = m.Invoke(null, args); }); return result; }
 		PropertyInfo p = t.GetProperty(member, flags);

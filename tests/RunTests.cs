@@ -3,12 +3,6 @@ using Xunit;
 /// <summary>Start, a run, coins, death, pause and retry, through the host's commands.</summary>
 public class RunTests
 {
-	/// <summary>
-	/// Waits for the level to settle, climbs a little and flies level (equal climbs and dives of ten
-	/// physics steps) through a coin of the first planet into the next one (with --seed 1).
-	/// </summary>
-	internal static readonly string[] Fly = new[] { "frames 200", "press", "frames 19", "release", "frames 19", "press", "frames 5" }
-		.Concat(Enumerable.Repeat(new[] { "release", "frames 11", "press", "frames 11" }, 8).SelectMany(x => x)).ToArray();
 
 	static int Number(string screen, string name)
 	{
@@ -34,7 +28,7 @@ public class RunTests
 	public void ACoinIsTakenAndTheDeathKeepsTheRecord()
 	{
 		using Game game = new Game("--seed", "1");
-		string screen = game.Run(Fly.Concat(new[] { "frames 200", "show" }).ToArray());
+		string screen = game.Run(Flights.Short.Concat(new[] { "frames 200", "show" }).ToArray());
 		int record = Number(screen, "recordText");
 		Assert.Equal(1, Number(screen, "coinCount"));
 		Assert.True(record > 0);
@@ -63,7 +57,7 @@ public class RunTests
 	public void RestartKeepsThePlanetsAheadAndPlaysAgainOnceTheLevelIsReady()
 	{
 		using Game game = new Game("--seed", "1");
-		game.Run(Fly.Concat(new[] { "frames 200" }).ToArray());
+		game.Run(Flights.Short.Concat(new[] { "frames 200" }).ToArray());
 		game.Run("click buttonRestart", "frames 2");
 		Assert.True((bool)game.Static("Assembly-CSharp", "GameSetting", "isPreloading"));
 		// The planets kept from the last try stand ahead of the new basket, not where the run left them.
