@@ -31,10 +31,9 @@ namespace UnityEngine
 		[NonSerialized] List<Tuple<string, int, Action>> m_clipEvents = new List<Tuple<string, int, Action>>();
 		[NonSerialized] List<KeyValuePair<int, Action>> m_pending = new List<KeyValuePair<int, Action>>();
 		[NonSerialized] Action m_tick;
-		public string state { get; private set; }
+		[NonSerialized] string m_state;
 
 		public void SetBool(string name, bool value) { m_bools[name] = value; }
-		public bool GetBool(string name) { bool v; return m_bools.TryGetValue(name, out v) && v; }
 		public void SetTrigger(string name)
 		{
 			m_triggers.Add(name);
@@ -43,8 +42,7 @@ namespace UnityEngine
 			if (m_pending.Count > 0 && m_tick == null) Player.s_engineUpdates.Add(m_tick = Tick);
 		}
 		public void ResetTrigger(string name) { m_triggers.Remove(name); }
-		public bool IsTriggerSet(string name) { return m_triggers.Contains(name); }
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+		public void Play(string stateName, int layer, float normalizedTime) { m_state = stateName; }
 
 		/// <summary>
 		/// A clip event, as the animation that a trigger starts would carry: the action runs the given

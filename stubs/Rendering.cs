@@ -61,7 +61,6 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
 		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; name = source.name; m_colors = new Dictionary<string, Color>(source.m_colors); }
 		public void SetColor(string name, Color color) { m_colors[name] = color; }
-		public Color GetColor(string name) { return m_colors[name]; }
 	}
 
 	public class Texture : Object
@@ -132,14 +131,13 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public float pixelsPerUnit { get; private set; }
+		Rect m_rect;
+		float m_pixelsPerUnit;
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { m_rect = rect, m_pixelsPerUnit = pixelsPerUnit };
 		}
-		internal Vector3 size { get { return new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0); } }
+		internal Vector3 size { get { return new Vector3(m_rect.width / m_pixelsPerUnit, m_rect.height / m_pixelsPerUnit, 0); } }
 	}
 
 	public class Font : Object { }
