@@ -3,10 +3,7 @@ using Xunit;
 /// <summary>The coin chain of planetSetting: one planet holds it, and its last coin pays one more.</summary>
 public class CoinRuleTests
 {
-	static object Of(object gameObject, string type)
-	{
-		return ((System.Collections.IEnumerable)Game.Get(gameObject, "m_components")).Cast<object>().First(c => c.GetType().Name == type);
-	}
+	static object Of(object gameObject, string type) { return Game.ComponentOf(gameObject, type); }
 
 	static List<object> Coins(object planet)
 	{

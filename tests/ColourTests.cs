@@ -62,7 +62,7 @@ public class ColourTests
 		using Game game = new Game("--seed", "5");
 		game.Run("frames 1");
 		object planet = ((System.Collections.IEnumerable)game.Static("Assembly-CSharp", "planetManager", "planets")).Cast<object>().Last();
-		object setting = ((System.Collections.IEnumerable)Game.Get(planet, "m_components")).Cast<object>().First(c => c.GetType().Name == "planetSetting");
+		object setting = Game.ComponentOf(planet, "planetSetting");
 		bool band = false;
 		for (int i = 0; i < 300; i++)
 		{

@@ -86,8 +86,13 @@ sealed class Game : IDisposable
 	/// <summary>The component of the given type on the active object of that name.</summary>
 	public object Component(string objectName, string typeName)
 	{
-		object go = Static("UnityEngine", "UnityEngine.GameObject", "Find", objectName);
-		return ((System.Collections.IEnumerable)Get(go, "m_components")).Cast<object>().First(c => c.GetType().Name == typeName);
+		return ComponentOf(Static("UnityEngine", "UnityEngine.GameObject", "Find", objectName), typeName);
+	}
+
+	/// <summary>The component of the given type on an object of the launch.</summary>
+	public static object ComponentOf(object gameObject, string typeName)
+	{
+		return ((System.Collections.IEnumerable)Get(gameObject, "m_components")).Cast<object>().First(c => c.GetType().Name == typeName);
 	}
 
 	/// <summary>What the host printed during the last Static call.</summary>

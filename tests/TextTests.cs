@@ -12,7 +12,7 @@ public class TextTests
 		Assert.Contains("buttonCharText: Characters", screen);
 		Assert.Equal("Next gift in 10 hours", Game.Get(game.Component("TimeToNextGift", "Text"), "text"));
 		object shown = Game.Get(game.Component("CharManager", "CharManager"), "m_charAnim");
-		object data = ((System.Collections.IEnumerable)Game.Get(shown, "m_components")).Cast<object>().First(c => c.GetType().Name == "CharData");
+		object data = Game.ComponentOf(shown, "CharData");
 		Assert.Equal("COW", Game.Get(data, "m_displayedName"));
 		Assert.Equal("Error", game.Static("Assembly-CSharp", "Localization", "GetText", "no_such_id", game.EnumValue("Assembly-CSharp", "Language", "NULL")));
 	}
