@@ -68,6 +68,7 @@ public static class Host
 				break;
 			case "drag":
 				Pointer(true);
+				Player.Frame(FrameTime);
 				float dx = float.Parse(arg, CultureInfo.InvariantCulture);
 				Input.mousePosition = Input.mousePosition + new Vector3(dx, 0, 0);
 				Trigger(GameObject.Find("playArea"), EventTriggerType.Drag, new PointerEventData { delta = new Vector2(dx, 0) });

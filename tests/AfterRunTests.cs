@@ -16,11 +16,11 @@ public class AfterRunTests
 		Assert.Contains("charName: RANDOM", menu);
 		Assert.Contains("openChar: 1", menu);
 		Assert.Contains("allChar: 11", menu);
-		Assert.Contains("charName: STRELKA", game.Run("drag -40", "frames 120", "show"));
+		Assert.Contains("charName: COW", game.Run("drag -30", "frames 120", "show"));
+		Assert.Contains("charName: STRELKA", game.Run("drag -30", "frames 120", "show"));
 		Assert.Contains("price: ", game.Show());
 		Assert.DoesNotContain("buttonChooseChar", game.Show());
-		Assert.Contains("charName: RANDOM", game.Run("drag 40", "frames 120", "show"));
-		Assert.Contains("charName: COW", game.Run("drag -30", "frames 120", "show"));
+		Assert.Contains("charName: COW", game.Run("drag 30", "frames 120", "show"));
 		string chosen = game.Run("click buttonChooseChar", "frames 2", "show");
 		Assert.Contains("<m_currentCharIndex>1</m_currentCharIndex>", Save(game));
 		Assert.Contains("buttonCharText", chosen);
