@@ -914,6 +914,9 @@ public partial class GameEventManager : MonoBehaviour {
 
 //------------------------------------------------------------share
 	public void ShareWinChar(){
+		ShareWinChar (m_curreNewChar);
+	}
+	public void ShareWinChar(GameObject _char){
 		//take screenshot
 		screenTexture 										= new Texture2D (m_screenWidth, m_screenHeight, TextureFormat.ARGB32, false);
 		// The backdrop and a copy of the won character are built only for this capture and
@@ -924,7 +927,7 @@ public partial class GameEventManager : MonoBehaviour {
 		tempSprite.sprite 									= Resources.Load<Sprite> ("backScreen");
 		backGround.layer 									= 12;
 		backGround.transform.position 						= new Vector3 (backGround.transform.position.x, backGround.transform.position.y, 10f);
-		GameObject charTemp 								= Instantiate(m_curreNewChar);
+		GameObject charTemp 								= Instantiate(_char);
 		charTemp.layer 										= 12;
 		// A z scale of 0 flattens the copy, which changes nothing for a 2D orthographic capture.
 		charTemp.transform.localScale 						= new Vector3 (2f, 2f, 0f);
