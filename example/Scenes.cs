@@ -266,15 +266,10 @@ public static class Scenes
 		On(charButton, EventTriggerType.PointerUp, d => charButton.GetComponent<ButtonTextStates>().ButtonUp());
 		Btn("ButtonScores", scoreCanvas.transform, gui.ScoresShow, "scores");
 		Btn("ButtonAch", scoreCanvas.transform, gui.AchShow, "achievements");
-		Btn("ButtonShare", scoreCanvas.transform, gui.ShareChar, "share");
 		Btn("buttonRestart", scoreCanvas.transform, gui.Restart, "restart");
 		Btn("buttonSetting", scoreCanvas.transform, gui.SettingClick, "settings");
 		Label("record", scoreCanvas.transform, "record", true);
 		Label("recordText", scoreCanvas.transform, "0");
-		GameObject card = Ui("photoCardCanvas", scoreCanvas.transform, typeof(Canvas));
-		Ui("Screen", Ui("share", card.transform).transform, typeof(RawImage));
-		Btn("buttonShareCard", card.transform, gui.Share, "share");
-		Btn("buttonHideCard", card.transform, gui.HidePhotoCard, "close");
 
 		GameObject settings = Ui("SettingMenu", null);
 		GameObject settingsCanvas = Ui("Canvas", settings.transform, typeof(Canvas));
@@ -287,6 +282,7 @@ public static class Scenes
 		Transform view = GameObject.Find("Main Camera").transform;
 		Obj("CharMenuContaner", At(Obj("CharMenuCanvas", view), 0, 0, 10).transform).transform.parent.localScale = new Vector3(0.01f, 0.01f, 1);
 		Label("charName", At(Ui("CharMenu", view), 0, 0, 10).transform, "");
+		Btn("ButtonShare", GameObject.Find("CharMenu").transform, gui.ShareChar, "share");
 		GameObject openChar = Ui("openCharCanvas", null, typeof(Canvas));
 		Label("openChar", openChar.transform, "0");
 		Label("allChar", openChar.transform, "0");
@@ -311,9 +307,13 @@ public static class Scenes
 
 	static void BuildEvents(GoogleAnalyticsV3 analytics, GUIManager gui)
 	{
-		GameObject events = Ui("GameEventManager", null, typeof(GameEventManager));
+		GameObject events = At(Ui("GameEventManager", null, typeof(GameEventManager)), -2000, 0);
 		GameEventManager manager = events.GetComponent<GameEventManager>();
 		manager.googleAnalytics = analytics;
+		GameObject card = Ui("photoCardCanvas", events.transform, typeof(Canvas));
+		Ui("Screen", Ui("share", card.transform).transform, typeof(RawImage));
+		Btn("buttonShareCard", card.transform, gui.Share, "share");
+		Btn("buttonHideCard", card.transform, gui.HidePhotoCard, "close");
 
 		GameObject ads = Panel("ads", "text", "winText");
 		ads.transform.Find("Canvas/text").GetComponent<Text>().text = "watch_video";

@@ -34,7 +34,8 @@ public class ShareTests
 		}
 		using (Game game = new Game("--seed", "1", "--android"))
 		{
-			game.Run("frames 10", "click buttonChar", "frames 5", "drag -30", "frames 120");
+			Assert.DoesNotContain("Share", game.Run("frames 10", "show"));
+			game.Run("click buttonChar", "frames 5", "drag -30", "frames 120");
 			Assert.Contains("android.intent.extra.SUBJECT=SUBJECT", game.Run("click ButtonShare"));
 			AssertPng(game);
 		}
