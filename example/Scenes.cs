@@ -281,8 +281,9 @@ public static class Scenes
 		// canvas's units, a hundredth of the world's.
 		Transform view = GameObject.Find("Main Camera").transform;
 		Obj("CharMenuContaner", At(Obj("CharMenuCanvas", view), 0, 0, 10).transform).transform.parent.localScale = new Vector3(0.01f, 0.01f, 1);
-		Label("charName", At(Ui("CharMenu", view), 0, 0, 10).transform, "");
-		Btn("ButtonShare", GameObject.Find("CharMenu").transform, gui.ShareChar, "share");
+		GameObject charMenu = At(Ui("CharMenu", view), 0, 0, 10);
+		Label("charName", charMenu.transform, "");
+		Btn("ButtonShare", charMenu.transform, gui.ShareChar, "share");
 		GameObject openChar = Ui("openCharCanvas", null, typeof(Canvas));
 		Label("openChar", openChar.transform, "0");
 		Label("allChar", openChar.transform, "0");
