@@ -17,13 +17,15 @@ public class AdsManager : MonoBehaviour {
 
    
     /// <summary>
-    /// The close handler only sets a flag. The reward is granted here in the frame loop.
+    /// The close handler only sets a flag. The reward is granted here in the frame loop, and the
+    /// next ad is requested, since a shown interstitial cannot be shown again.
     /// </summary>
     void Update () {
       if (m_adClosed)
       {
         GetCoin();
         m_adClosed = false;
+        InitAdMob();
       }
     }
 

@@ -584,13 +584,14 @@ public class CharManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unlike CloseAllChar, only slot 0 stays open here.
+    /// Like CloseAllChar, slots 0 and 1 stay open, so index 0 still has a character to pick.
     /// </summary>
     public static void ResetData()
     {
         m_arrOpenedChar[0] = true;
+        m_arrOpenedChar[1] = true;
 
-        for (int i = 1; i < m_arrOpenedChar.Count; ++i)
+        for (int i = 2; i < m_arrOpenedChar.Count; ++i)
         {
             m_arrOpenedChar[i] = false;
         }

@@ -37,5 +37,10 @@ public class circleMesh : MonoBehaviour {
         MeshFilter meshFilter = GetComponent<MeshFilter>();
         MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
         MeshCollider meshCollider = GetComponent<MeshCollider>();
+        mesh.vertices = vertices;
+        mesh.triangles = triangles;
+        mesh.uv = uvs;
+        meshFilter.mesh = mesh;
+        meshCollider.sharedMesh = mesh;
     }
 }

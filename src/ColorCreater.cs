@@ -38,9 +38,9 @@ public class ColorCreater : MonoBehaviour {
 	/// </summary>
 	Color Hue(float _h)
 	{
-		float _r = Mathf.Abs(_h * 6 - 3) - 1;
-		float _g = 2 - Mathf.Abs(_h * 6 - 2);
-		float _b = 2 - Mathf.Abs(_h * 6 - 4);
+		float _r = Mathf.Clamp01(Mathf.Abs(_h * 6 - 3) - 1);
+		float _g = Mathf.Clamp01(2 - Mathf.Abs(_h * 6 - 2));
+		float _b = Mathf.Clamp01(2 - Mathf.Abs(_h * 6 - 4));
 
 		return new Color(_r,_g,_b);
 	}

@@ -113,6 +113,7 @@ public class ColorWheel : MonoBehaviour {
         // current vertex count.
         mesh.vertices = vertices_3D;
         mesh.triangles = triangles;
+        mesh.uv = uvs;
         mesh.colors = colors;
 
         MeshFilter mf = GetComponent<MeshFilter>();
@@ -121,8 +122,8 @@ public class ColorWheel : MonoBehaviour {
 
     /// <summary>
     /// Finds the 60-degree sector that holds the angle, 1-based. An angle of 360 or more indexes
-    /// past the seven colours and throws, and a negative angle gives index -1 and throws. The Lerp
-    /// factor of 60 is clamped to 1, so the result is the sector's end colour.
+    /// past the seven colours and throws, and a negative angle gives index -1 and throws. The colour
+    /// is blended from the sector's start to its end by the angle's place within the sector.
     /// </summary>
     public static Color GetColorByAngle(float _angle)
     {
@@ -134,6 +135,6 @@ public class ColorWheel : MonoBehaviour {
             cicle = cicle + 1;
         }
 
-        return Color.Lerp(m_mainColors[cicle-1], m_mainColors[cicle], 60);
+        return Color.Lerp(m_mainColors[cicle-1], m_mainColors[cicle], (_angle - (endAngle - 60)) / 60f);
     }
 }

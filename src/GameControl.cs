@@ -73,6 +73,10 @@ public class GameControl : MonoBehaviour
         {
             return m_gameData;
         }
+        set
+        {
+            m_gameData = value;
+        }
     }
 }
 

@@ -151,8 +151,17 @@ public class googlePlay : MonoBehaviour {
     {
         try
         {
-            // Malformed JSON is logged instead of thrown.
+            // Malformed JSON is logged instead of thrown. A slot that was never written holds no
+            // data and leaves the game as it is; a saved copy replaces the game's data and is
+            // written to the local file.
             GameData loadedData = JsonUtility.FromJson<GameData>(Encoding.UTF8.GetString(data));
+            if (loadedData != null)
+            {
+                GameControl.gameData = loadedData;
+                CharManager.SetOpenCharArray(loadedData.m_arrOpenedChar);
+                CharManager.coin = loadedData.m_coinCount;
+                GameControl.Save();
+            }
         }
         catch (System.Exception e)
         {

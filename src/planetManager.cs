@@ -253,9 +253,13 @@ public class planetManager : MonoBehaviour
                 {
                     if (m_arrCoins[i] != null)
                     {
-                        // Null coins are skipped here but not in the move loop below, so the two
-                        // coin lists line up only when no coin has been destroyed.
                         m_arrCoinOffset.Add(m_arrCoins[i].transform.position.x - basket.transform.position.x);
+                    }
+                    else
+                    {
+                        // A destroyed coin keeps its slot, so the two coin lists stay in line; the
+                        // move loop below skips it.
+                        m_arrCoinOffset.Add(0f);
                     }
                 }
             }
@@ -280,6 +284,9 @@ public class planetManager : MonoBehaviour
 
             for (int i = 0; i < m_arrCoins.Count; ++i)
             {
+                if (m_arrCoins[i] == null)
+                    continue;
+
                 newPos.x = basket.transform.position.x + m_arrCoinOffset[i];
                 newPos.y = m_arrCoins[i].transform.position.y;
                 newPos.z = m_arrCoins[i].transform.position.z;
@@ -771,7 +778,11 @@ public class planetManager : MonoBehaviour
         }
 
         // These checks see the countdown one step after UpdatePlanetFreez decrements it, spreading
-        // four more batches over later steps further ahead.
+        // four more batches over later steps further ahead. While updates are stopped the
+        // countdown stands still, so no batch is spawned.
+        if (m_gameSetting.isStopUpdate)
+            return;
+
         if (m_freezOffset == 145)
         {
             for (int i = 0; i < m_countPlanet/5; ++i)

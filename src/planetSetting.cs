@@ -153,6 +153,13 @@ public class planetSetting : MonoBehaviour {
 
 	public void RemoveCloud(GameObject _cloud){
 
+		// The cloud's entries in the parallel lists go with it.
+		int i = m_arrClouds.IndexOf(_cloud);
+		if(i >= 0){
+			m_arrCloudsAngle.RemoveAt(i);
+			m_arrCloudsAngleSpeed.RemoveAt(i);
+			m_arrCloudsSize.RemoveAt(i);
+		}
 		m_arrClouds.Remove(_cloud);
 	}
 

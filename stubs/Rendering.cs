@@ -199,7 +199,10 @@ namespace UnityEngine
 		public float time = 1f;
 	}
 
-	public class MeshCollider : Component { }
+	public class MeshCollider : Component
+	{
+		public Mesh sharedMesh;
+	}
 
 	public class GUIStyleState
 	{

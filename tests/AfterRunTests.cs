@@ -72,6 +72,8 @@ public class AfterRunTests
 		Assert.Contains("coinCount: 51", ad);
 		Assert.Contains("winText: Earned 50", ad);
 		Assert.Contains("<m_coinCount>51</m_coinCount>", Save(game));
+		// The next ad is loaded at once.
+		Assert.True((bool)game.Static("Assembly-CSharp", "AdsManager", "isLoaded"));
 		// The ad is offered again only 15 seconds after the last click.
 		Assert.DoesNotContain("Watch a video", game.Run(new[] { "click buttonRestart" }.Concat(Flights.Dive).Concat(new[] { "show" }).ToArray()));
 	}

@@ -44,14 +44,15 @@ public class ColourTests
 	}
 
 	[Fact]
-	public void GetColorByAngleGivesTheSectorsEndColourAndThrowsOutsideTheCircle()
+	public void GetColorByAngleBlendsAcrossItsSectorAndThrowsOutsideTheCircle()
 	{
 		using Game game = new Game("--scene", "1");
 		game.Run("frames 1");
 		Func<float, object> at = angle => game.Static("Assembly-CSharp", "ColorWheel", "GetColorByAngle", angle);
-		Assert.Equal(300f, Hue(at(30f)), 2);
-		Assert.Equal(240f, Hue(at(60f)), 2);
-		Assert.Equal(0f, Hue(at(359f)), 2);
+		Assert.Equal(0f, Hue(at(0f)), 2);
+		Assert.Equal(330f, Hue(at(30f)), 2);
+		Assert.Equal(300f, Hue(at(60f)), 2);
+		Assert.Equal(270f, Hue(at(90f)), 2);
 		Assert.Throws<TargetInvocationException>(() => at(360f));
 		Assert.Throws<TargetInvocationException>(() => at(-1f));
 	}

@@ -16,7 +16,10 @@ public class DebugControlTests
 		game.Run("click buttonCloseAll");
 		Assert.Equal(new[] { true, true }.Concat(Enumerable.Repeat(false, 10)), Opened(game));
 		game.Run("click buttonChar", "frames 2", "key R");
-		Assert.Equal(new[] { true }.Concat(Enumerable.Repeat(false, 11)), Opened(game));
+		Assert.Equal(new[] { true, true }.Concat(Enumerable.Repeat(false, 10)), Opened(game));
+		// The reset keeps a character for the random slot, so the reloaded scene has one to show.
+		game.Run("click buttonBack", "click buttonRestart", "frames 2");
+		Assert.DoesNotContain("Exception", game.Log);
 		game.Run("click buttonResetGift");
 		Assert.Contains("<m_isFirstPresent>true</m_isFirstPresent>", File.ReadAllText(Path.Combine(game.Data, "openCharData.gd")));
 		Assert.Matches(@"label: [\d.]+ ms \(\d+ fps\)", game.Show());

@@ -14,6 +14,14 @@ public class ServiceTests
 		return slots.Contains("saveData") ? Encoding.UTF8.GetString((byte[])Game.Get(slots["saveData"], "Data")) : null;
 	}
 
+	/// <summary>Writes the cloud slot, as the player's other device would.</summary>
+	static void SetCloud(Game game, string json)
+	{
+		object client = Game.Get(game.Static("UnityEngine", "GooglePlayGames.PlayGamesPlatform", "Instance"), "SavedGame");
+		object slot = ((System.Collections.IDictionary)Game.Get(client, "m_slots"))["saveData"];
+		slot.GetType().GetField("Data").SetValue(slot, Encoding.UTF8.GetBytes(json));
+	}
+
 	[Fact]
 	public void TheSettingsMenuSignsInTurnsItsButtonOffAndSavesOnClose()
 	{
@@ -32,6 +40,11 @@ public class ServiceTests
 		Assert.DoesNotContain("buttonSignInText", closed);
 		Assert.Contains("<m_coinCount>10000</m_coinCount>", Save(game));
 		Assert.Contains("\"m_coinCount\":10000", Cloud(game));
+		// A sign-in reads the cloud copy and puts it in place of the game's data.
+		SetCloud(game, Cloud(game).Replace("\"m_coinCount\":10000", "\"m_coinCount\":777"));
+		game.Static("Assembly-CSharp", "googlePlay", "LogIn", false, false);
+		Assert.Contains("coinCount: 777", game.Show());
+		Assert.Contains("<m_coinCount>777</m_coinCount>", Save(game));
 	}
 
 	[Fact]

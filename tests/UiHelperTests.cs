@@ -24,6 +24,10 @@ public class UiHelperTests
 		Assert.Equal("front", Game.Get(trail, "sortingLayerName"));
 		Assert.Equal(0, Game.Get(trail, "sortingOrder"));
 		Assert.True((bool)game.Static("Assembly-CSharp", "HeyzapManager", "m_isCreated"));
+		// circleMesh gave its filter and its collider the fan of 50 edges around the centre.
+		object mesh = Game.Get(game.Component("circle", "MeshFilter"), "mesh");
+		Assert.Equal(51, ((Array)Game.Get(mesh, "vertices")).Length);
+		Assert.Same(mesh, Game.Get(game.Component("circle", "MeshCollider"), "sharedMesh"));
 		Assert.DoesNotContain("Exception", game.Log);
 	}
 
