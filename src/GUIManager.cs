@@ -286,9 +286,8 @@ public partial class GUIManager : MonoBehaviour
 	{
 		m_photoCard.SetActive(true);
 		
-		// The render texture is attached only while the RawImage has no texture, so a later
-		// capture does not replace one already shown.
-		if (m_photoCard.GetComponent<RectTransform>().Find("share").Find("Screen").GetComponent<RawImage>().texture == null)
+		// The render texture of the latest capture replaces any earlier one on the card.
+		if (m_photoCard.GetComponent<RectTransform>().Find("share").Find("Screen").GetComponent<RawImage>().texture != photoCamRenderTexture)
 		{
 			m_photoCard.GetComponent<RectTransform>().Find("share").Find("Screen").GetComponent<RawImage>().texture = photoCamRenderTexture;
 		}
@@ -323,7 +322,8 @@ public partial class GUIManager : MonoBehaviour
 			}
 			
 			// A new render texture is created on every capture, and the photo card shows whichever
-			// one was made last.
+			// one was made last; the one before it is destroyed.
+			Destroy(photoCamRenderTexture);
 			photoCamRenderTexture = new RenderTexture(m_screenWidth, m_screenHeight, 24, RenderTextureFormat.ARGB32);
 			RenderTexture.active = photoCamRenderTexture;
 			
@@ -353,7 +353,8 @@ public partial class GUIManager : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		
 		// The texture is sized from the last TakeScreen call, so TakeScreen must have run first or
-		// width and height are zero.
+		// width and height are zero. The texture of the last share is destroyed first.
+		Destroy(screenTexture);
 		screenTexture = new Texture2D( m_screenWidth, m_screenHeight, TextureFormat.RGB24, false );
 		
 		RenderTexture.active = photoCamRenderTexture;

@@ -355,6 +355,7 @@ public partial class GUIManager
 				{
 					m_vecPos = m_charMenuContaner.transform.position;
 					m_vecPos.x -= m_arrChar[m_indexCharInCenter].transform.position.x - Camera.main.ScreenToWorldPoint(new Vector3(cameraSize.x/2, 0)).x;
+					m_charMenuContaner.transform.position = m_vecPos;
 					
 					m_isMoveToCenter = false;
 					m_movingDelta = 0;
@@ -627,6 +628,8 @@ public partial class GUIManager
 		}
 	}
 	
+	Material m_shareMaterial = null;
+	
 	private void CharInCenter()
 	{
 		
@@ -650,7 +653,12 @@ public partial class GUIManager
 			m_buttonLock.SetActive(false);
 			
 			m_buttonShare.GetComponent<Button>().interactable = true;
-			m_buttonShare.GetComponent<Image>().material =  new Material(Shader.Find("Sprites/Default"));
+			// The default material is made once and reused each time an opened character is centred.
+			if (m_shareMaterial == null)
+			{
+				m_shareMaterial = new Material(Shader.Find("Sprites/Default"));
+			}
+			m_buttonShare.GetComponent<Image>().material = m_shareMaterial;
 			
 			if (m_charInCenter)
 			{

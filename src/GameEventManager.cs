@@ -336,8 +336,8 @@ public partial class GameEventManager : MonoBehaviour {
 			m_leftGUI.transform.localPosition					= new Vector3 (m_leftGUI.transform.localPosition.x - 2000, m_leftGUI.transform.localPosition.y, m_leftGUI.transform.localPosition.z);
 			m_buttonPause.transform.localPosition 				= tempPos;
 		}
-		m_eventsGUI.transform.localPosition					= tempPos;
-		m_buttonsGUI.transform.localPosition 				= tempPos;
+		m_eventsGUI.transform.localPosition					= new Vector3 (m_eventsGUI.transform.localPosition.x - 2000, m_eventsGUI.transform.localPosition.y, m_eventsGUI.transform.localPosition.z);
+		m_buttonsGUI.transform.localPosition 				= new Vector3 (m_buttonsGUI.transform.localPosition.x - 2000, m_buttonsGUI.transform.localPosition.y, m_buttonsGUI.transform.localPosition.z);
 	}
 
 	public void GetGift(){
@@ -353,7 +353,7 @@ public partial class GameEventManager : MonoBehaviour {
 			m_giftEvent.SetActive (false);
 		}
 
-		m_getGiftButton.transform.position 						= new Vector3 (m_getGiftButton.transform.localPosition.x - 2000, m_getGiftButton.transform.localPosition.y, m_getGiftButton.transform.localPosition.z);
+		m_getGiftButton.transform.localPosition 					= new Vector3 (m_getGiftButton.transform.localPosition.x - 2000, m_getGiftButton.transform.localPosition.y, m_getGiftButton.transform.localPosition.z);
 		m_textTimeToNextGift.transform.localPosition 			= new Vector3 (m_textTimeToNextGift.transform.localPosition.x + 2000, m_textTimeToNextGift.transform.localPosition.y, m_textTimeToNextGift.transform.localPosition.z);
 		m_closeGiftButton.transform.localPosition 				= new Vector3 (0, m_closeGiftButton.transform.localPosition.y, m_closeGiftButton.transform.localPosition.z);
 		GameObject.Find ("ButtonGetGUIBack").transform.localPosition = new Vector3 (-2000, GameObject.Find ("ButtonGetGUIBack").transform.localPosition.y, GameObject.Find ("ButtonGetGUIBack").transform.localPosition.z);
@@ -415,11 +415,12 @@ public partial class GameEventManager : MonoBehaviour {
 	public void HideGiftGUI(){
 		GameObject.Find ("CoinCanvas").GetComponent<Canvas> ().sortingLayerName = "Default";
 		m_giftGUI.transform.localPosition 					= new Vector3 (-2000, 0, 0);
+		// GiftClick moves these off screen on both paths, so both bring them back.
+		m_eventsGUI.transform.localPosition					= new Vector3 (m_eventsGUI.transform.localPosition.x + 2000, m_eventsGUI.transform.localPosition.y, m_eventsGUI.transform.localPosition.z);
+		m_ingameElemToHide.transform.localPosition 			= new Vector3 (0, 0, 0);
+		m_buttonsGUI.transform.localPosition 				= new Vector3 (m_buttonsGUI.transform.localPosition.x + 2000, m_buttonsGUI.transform.localPosition.y, m_buttonsGUI.transform.localPosition.z);
 		if (!m_fromNotification) {
-			m_eventsGUI.transform.localPosition					= new Vector3 (0, 0, 0);
-			m_ingameElemToHide.transform.localPosition 			= new Vector3 (0, 0, 0);
 			m_leftGUI.transform.localPosition					= new Vector3 (m_leftGUI.transform.localPosition.x + 2000, m_leftGUI.transform.localPosition.y, m_leftGUI.transform.localPosition.z);
-			m_buttonsGUI.transform.localPosition 				= new Vector3 (0, 0, 0);
 		}
 		WinAnimation.Hide ();
 		// Saving happens only after a claim in this screen, not when the screen is just opened and
@@ -772,8 +773,9 @@ public partial class GameEventManager : MonoBehaviour {
 	}
 	public void LotteryRoll(){
 		// This guard stops a second tap from charging for a roll before the machine finishes. It
-		// is cleared when the lottery closes or the win screen resets.
-		if (m_isPlaying) {
+		// is cleared when the lottery closes or the win screen resets. As when the lottery opens,
+		// a roll that cannot be paid is refused.
+		if (m_isPlaying || CharManager.coin < GameSetting.lotteryCost) {
 			return;
 		}
 		m_isPlaying 										= true;
@@ -918,6 +920,7 @@ public partial class GameEventManager : MonoBehaviour {
 	}
 	public void ShareWinChar(GameObject _char){
 		//take screenshot
+		Destroy (screenTexture);
 		screenTexture 										= new Texture2D (m_screenWidth, m_screenHeight, TextureFormat.ARGB32, false);
 		// The backdrop and a copy of the won character are built only for this capture and
 		// destroyed right after. The camera draws only the ScreenCamera layer, so anything to be
@@ -957,6 +960,7 @@ public partial class GameEventManager : MonoBehaviour {
 		Destroy (backGround);
 		Destroy (charTemp);
 		Destroy (cameraShare);
+		Destroy (renderTexture);
 
 		Share ();
 	}

@@ -3,19 +3,22 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 public class LocalizeThis : MonoBehaviour {
 	string m_textId = string.Empty;
+	string m_text = string.Empty;
 	void Start () {
 		m_textId = this.gameObject.GetComponent<Text>().text;
 		Localization.AddToRelocalizeble(this);
 		Locilize();
 	}
 	/// <summary>
-	/// Reads the current Text, splits on single spaces and translates every word that is not an
+	/// Splits the text's ids on single spaces and translates every word that is not an
 	/// integer, so "score 10" keeps 10 and translates "score".
 	/// </summary>
 	public void Locilize(){
-		// Relocalizing reads the already translated text back as ids, so a second pass only finds
-		// entries whose translations are themselves ids.
-		m_textId = this.gameObject.GetComponent<Text>().text;
+		// A text that still holds the last translation is translated again from its ids, as after
+		// a change of language; a text set anew since then is read as the new ids.
+		if(this.gameObject.GetComponent<Text>().text != m_text){
+			m_textId = this.gameObject.GetComponent<Text>().text;
+		}
 		List<string> _stringlist = new List<string>();
 		string _stringParsing = m_textId;
 		string _partString = string.Empty;
@@ -41,6 +44,7 @@ public class LocalizeThis : MonoBehaviour {
 				_text+=Localization.GetText(_stringlist[i]);
 			}
 		}
+		m_text = _text;
 		this.gameObject.GetComponent<Text>().text = _text;
 		SetFontStyle();
 	}

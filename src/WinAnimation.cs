@@ -67,7 +67,9 @@ public class WinAnimation : MonoBehaviour {
 
 		m_isUpdateCoinAnim = true;
 		if(_coin > 0) {
-			// Starts the counter pulse that UpdateCoins plays frame by frame.
+			// Starts the counter pulse that UpdateCoins plays frame by frame. A counter hidden by
+			// an earlier show without coins is shown again.
+			m_coins.SetActive (true);
 			m_coins.transform.localScale = new Vector3 (0.1f, 0.1f, 1);
 			m_coinScaleUp   = true;
 			m_isUpdateCoin  = true;
@@ -153,6 +155,11 @@ public class WinAnimation : MonoBehaviour {
 			if (m_maxCoin <= 0) {
 				m_isUpdateCoinAnim = false;
 			}
+		} else {
+			// Between shows the counters start again, so every show spawns its fifteen coins.
+			m_maxCoin 		= 15;
+			m_toNextCoin 	= 5;
+			m_coinInOneTime = 2;
 		}
 			// Runs every frame, even after spawning stops, so coins whose sprite has been switched
 			// off are still removed.
@@ -164,12 +171,13 @@ public class WinAnimation : MonoBehaviour {
 
 	/// <summary>
 	/// Destroys coins whose first child's SpriteRenderer is disabled, or every coin once the
-	/// overlay is hidden. The i-- revisits the slot that RemoveAt shifted down.
+	/// overlay is hidden; coins already destroyed with an earlier scene are dropped. The i--
+	/// revisits the slot that RemoveAt shifted down.
 	/// </summary>
 	private static void DeleteCoin() {
 		if (m_arrCoins.Count > 0) {
 			for(int i = 0; i < m_arrCoins.Count; i++) {
-				if(!m_arrCoins[i].transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled || !m_isShowing) {
+				if(m_arrCoins[i] == null || !m_arrCoins[i].transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled || !m_isShowing) {
 					Destroy(m_arrCoins[i]);
 					m_arrCoins.RemoveAt(i);
 					i--;

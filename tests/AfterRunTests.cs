@@ -8,6 +8,15 @@ public class AfterRunTests
 
 	static int Opened(Game game) { return ((List<bool>)game.Static("Assembly-CSharp", "CharManager", "m_arrOpenedChar")).Count(o => o); }
 
+	static float X(object component) { return (float)Game.Get(Game.Get(Game.Get(component, "transform"), "position"), "x"); }
+
+	/// <summary>How far the centred character of the menu stands from the middle of the view.</summary>
+	static float OffCentre(Game game)
+	{
+		object centred = ((System.Collections.IList)game.Static("Assembly-CSharp", "GUIManager", "m_arrChar"))[(int)game.Static("Assembly-CSharp", "GUIManager", "m_indexCharInCenter")];
+		return X(centred) - X(game.Static("UnityEngine", "UnityEngine.Camera", "main"));
+	}
+
 	[Fact]
 	public void TheCharacterMenuScrollsSnapsAndChoosesAnOpenedCharacter()
 	{
@@ -17,6 +26,8 @@ public class AfterRunTests
 		Assert.Contains("openChar: 1", menu);
 		Assert.Contains("allChar: 11", menu);
 		Assert.Contains("charName: COW", game.Run("drag -30", "frames 120", "show"));
+		// The snap that overshoots the centre sets the carousel back onto it.
+		Assert.Equal(0f, OffCentre(game), 3);
 		Assert.Contains("charName: STRELKA", game.Run("drag -30", "frames 120", "show"));
 		Assert.Contains("price: ", game.Show());
 		Assert.DoesNotContain("buttonChooseChar", game.Show());
@@ -72,8 +83,9 @@ public class AfterRunTests
 		Assert.Contains("coinCount: 51", ad);
 		Assert.Contains("winText: Earned 50", ad);
 		Assert.Contains("<m_coinCount>51</m_coinCount>", Save(game));
-		// The next ad is loaded at once.
+		// The next ad is loaded at once, and a gift claimed after the ad shows its coin count.
 		Assert.True((bool)game.Static("Assembly-CSharp", "AdsManager", "isLoaded"));
+		Assert.Contains("countCoinText: 100", game.Run("click buttonGift", "click giftButton", "frames 20", "show"));
 		// The ad is offered again only 15 seconds after the last click.
 		Assert.DoesNotContain("Watch a video", game.Run(new[] { "click buttonRestart" }.Concat(Flights.Dive).Concat(new[] { "show" }).ToArray()));
 	}

@@ -35,14 +35,22 @@ public class EventRuleTests
 	}
 
 	[Fact]
-	public void TheLotteryOpensOnlyWhenARollCanBePaid()
+	public void TheLotteryOpensAndRollsOnlyWhenARollCanBePaid()
 	{
-		using Game game = new Game("--seed", "1");
-		game.Run(Flights.Short.Concat(new[] { "frames 200" }).ToArray());
-		Assert.Contains("text: 99 more needed", game.Show());
-		Assert.DoesNotContain("buttonLotteryRollText", game.Run("click buttonLottery", "frames 2", "show"));
-		game.Run("click coinSlider", "click buttonLottery", "frames 2");
-		Assert.Contains("buttonLotteryRollText: Roll", game.Show());
+		using (Game game = new Game("--seed", "1"))
+		{
+			game.Run(Flights.Short.Concat(new[] { "frames 200" }).ToArray());
+			Assert.Contains("text: 99 more needed", game.Show());
+			Assert.DoesNotContain("buttonLotteryRollText", game.Run("click buttonLottery", "frames 2", "show"));
+			game.Run("click coinSlider", "click buttonLottery", "frames 2");
+			Assert.Contains("buttonLotteryRollText: Roll", game.Show());
+		}
+		using (Game game = new Game("--seed", "12"))
+		{
+			// Back at the machine after a roll that left one coin, the roll button takes nothing.
+			game.Run(Flights.Short.Concat(new[] { "frames 200", "click buttonGift", "click giftButton", "frames 5", "click CloseGetGUI", "click buttonLottery", "frames 2", "click buttonLotteryRoll", "frames 70" }).ToArray());
+			Assert.Contains("coinCount: 1", game.Run("click buttonBackWin", "click buttonLotteryRoll", "frames 70", "show"));
+		}
 	}
 
 	[Fact]

@@ -92,6 +92,10 @@ public class ServiceTests
 		Assert.Contains("[analytics] event push-notification/from present", game.Log);
 		int coins = int.Parse(Regex.Match(game.Run("click giftButton", "show"), @"coinCount: (\d+)").Groups[1].Value);
 		Assert.InRange(coins, 101 + 20, 101 + 69);
+		// Closing the gift brings back the start screen it covered.
+		string closed = game.Run("click CloseGetGUI", "show");
+		Assert.Contains("buttonCharText: Characters", closed);
+		Assert.Contains("distance: 0", closed);
 
 		Match day = Regex.Match(game.Run("quit"), @"\[push\] scheduled for (.*) to " + user);
 		Assert.InRange((DateTime.Parse(day.Groups[1].Value) - DateTime.UtcNow).TotalHours, 23.9, 24);

@@ -12,7 +12,7 @@ public class ShareTests
 	[Fact]
 	public void ThePhotoCardOfARunIsSharedWithTheTextTheGameBuilds()
 	{
-		using Game game = new Game("--seed", "33", "--android");
+		using Game game = new Game("--seed", "108", "--android");
 		game.Run(Flights.Short.Concat(new[] { "frames 200", "click buttonGift", "click giftButton", "frames 5", "click CloseGetGUI", "click buttonAds", "frames 3", "click buttonRestart" }).Concat(Flights.Dive).ToArray());
 		Assert.Contains("buttonShareCardText: Share", game.Show());
 		string shared = game.Run("click buttonShareCard", "frames 1");

@@ -15,6 +15,9 @@ public class TextTests
 		object data = Game.ComponentOf(shown, "CharData");
 		Assert.Equal("COW", Game.Get(data, "m_displayedName"));
 		Assert.Equal("Error", game.Static("Assembly-CSharp", "Localization", "GetText", "no_such_id", game.EnumValue("Assembly-CSharp", "Language", "NULL")));
+		// Relocalizing, as after a change of language, translates the ids again, not the words shown.
+		game.Static("Assembly-CSharp", "Localization", "Relocalize", new object[] { null });
+		Assert.Contains("record: Record", game.Show());
 	}
 
 	[Fact]
