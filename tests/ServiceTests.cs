@@ -7,18 +7,22 @@ public class ServiceTests
 {
 	static string Save(Game game) { return File.ReadAllText(Path.Combine(game.Data, "openCharData.gd")); }
 
-	static string Cloud(Game game)
+	static System.Collections.IDictionary Slots(Game game)
 	{
 		object client = Game.Get(game.Static("UnityEngine", "GooglePlayGames.PlayGamesPlatform", "Instance"), "SavedGame");
-		System.Collections.IDictionary slots = (System.Collections.IDictionary)Game.Get(client, "m_slots");
+		return (System.Collections.IDictionary)Game.Get(client, "m_slots");
+	}
+
+	static string Cloud(Game game)
+	{
+		System.Collections.IDictionary slots = Slots(game);
 		return slots.Contains("saveData") ? Encoding.UTF8.GetString((byte[])Game.Get(slots["saveData"], "Data")) : null;
 	}
 
 	/// <summary>Writes the cloud slot, as the player's other device would.</summary>
 	static void SetCloud(Game game, string json)
 	{
-		object client = Game.Get(game.Static("UnityEngine", "GooglePlayGames.PlayGamesPlatform", "Instance"), "SavedGame");
-		object slot = ((System.Collections.IDictionary)Game.Get(client, "m_slots"))["saveData"];
+		object slot = Slots(game)["saveData"];
 		slot.GetType().GetField("Data").SetValue(slot, Encoding.UTF8.GetBytes(json));
 	}
 
