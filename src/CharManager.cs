@@ -270,8 +270,8 @@ public class CharManager : MonoBehaviour {
     {
         if(m_updatetrailOff)
         {
-            TrailOff(m_charAnim);
             m_updatetrailOff = false;
+            TrailOff(m_charAnim);
         }
     }
 
@@ -288,6 +288,7 @@ public class CharManager : MonoBehaviour {
                 if(_parent.transform.GetChild(i).gameObject.GetComponent<TrailRenderer>().time > 0f)
                 {
                     _parent.transform.GetChild(i).gameObject.GetComponent<TrailRenderer>().time -= 0.1f;
+                    m_updatetrailOff = true;
                 }
                 else
                 {
