@@ -14,7 +14,7 @@ public class ButtonTextStates : MonoBehaviour
 		{
 			// A child without a Text component adds null, which ButtonDown and ButtonUp then
 			// dereference.
-			m_texts.Add(gameObject.transform.GetChild(i).GetComponent<Text>() as Text);
+			m_texts.Add(gameObject.transform.GetChild(i).GetComponent<Text>());
 		}
 	}
 

@@ -692,7 +692,7 @@ public class CharManager : MonoBehaviour {
 
     public static GameObject GetRandomClosedChar()
     {
-        List<GameObject> _array = GameObject.Find("CharManager").GetComponent<CharManager>().GetClosedChar() as List<GameObject>;
+        List<GameObject> _array = GameObject.Find("CharManager").GetComponent<CharManager>().GetClosedChar();
         if (_array.Count == 0)
             return null;
 

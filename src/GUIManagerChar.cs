@@ -107,11 +107,11 @@ public partial class GUIManager
 				// One of the two variants is picked at random when the menu is built;
 				// FindCenterChar reuses the same index so the enlarged copy matches.
 				m_belkaStrelkaIndex = Random.Range(0, 2);
-				tempChar = Instantiate(m_charManagar.m_belkaStrelka[m_belkaStrelkaIndex]) as GameObject;
+				tempChar = Instantiate(m_charManagar.m_belkaStrelka[m_belkaStrelkaIndex]);
 			}
 			else
 			{
-				tempChar = Instantiate(m_chars[i]) as GameObject;
+				tempChar = Instantiate(m_chars[i]);
 			}
 			
 			if (tempChar.transform.GetChild(0).gameObject.GetComponent<AnimatorManager>())
@@ -530,11 +530,11 @@ public partial class GUIManager
 					
 					if (m_chars[m_indexCharInCenter].GetComponent<CharData>().m_name == "fakeBelkaStrelka")
 					{
-						m_charInCenter = Instantiate(m_charManagar.m_belkaStrelka[m_belkaStrelkaIndex]) as GameObject;
+						m_charInCenter = Instantiate(m_charManagar.m_belkaStrelka[m_belkaStrelkaIndex]);
 					}
 					else
 					{
-						m_charInCenter = Instantiate(m_chars[m_indexCharInCenter]) as GameObject;
+						m_charInCenter = Instantiate(m_chars[m_indexCharInCenter]);
 					}
 					
 					

@@ -140,7 +140,7 @@ public class WinAnimation : MonoBehaviour {
 			while(m_coinInOneTime > 0) {
 				m_maxCoin--;
 				m_coinInOneTime--;
-		        m_tempCoin 	= (GameObject)Instantiate (m_coinAnim);
+		        m_tempCoin 	= Instantiate (m_coinAnim);
 				m_tempCoin.transform.parent = GameObject.Find("ScoreMenu").transform;
 				m_tempCoin.transform.localPosition = new Vector3 (Random.Range(-400, 400), Random.Range(-200, 200), 0);
 				m_tempCoin.transform.localScale = new Vector3 (m_tempCoin.transform.localScale.x * 2, m_tempCoin.transform.localScale.y * 2, 1);

@@ -410,7 +410,7 @@ public class planetManager : MonoBehaviour
 
         // Example: distance 500 with coinFactor 50 gives 10, clamped into [coinRateMin,
         // coinRateMax].
-        float minRate = (float)m_charManager.curretDistance / (float)m_gameSetting.coinFactor;
+        float minRate = (float)m_charManager.curretDistance / m_gameSetting.coinFactor;
         if (minRate < m_gameSetting.coinRateMin)
         {
             minRate = m_gameSetting.coinRateMin;
@@ -484,13 +484,13 @@ public class planetManager : MonoBehaviour
     /// </summary>
     private void CreatePlanet(bool secondary = false, GameObject _mainPlanet = null, int _secondaryIndex = 0, float _xOffset = 0, bool _isFirst = false)
     {
-        GameObject planet = (GameObject)GameObject.Instantiate(prefab);
+        GameObject planet = GameObject.Instantiate(prefab);
         planet.GetComponent<planetSetting>().m_isStartPlanet = _isFirst;
 
         // Planets get smaller with distance. Example: minStartRadius 3, distance 1000,
         // decriseFactor 500 gives 1, then raised to minEndRadius if below it.
-        minRadius = m_gameSetting.minStartRadius - (float)m_charManager.curretDistance / (float)m_gameSetting.decriseFactor;
-        maxRadius = m_gameSetting.maxStartRadius - (float)m_charManager.curretDistance / (float)m_gameSetting.decriseFactor;
+        minRadius = m_gameSetting.minStartRadius - m_charManager.curretDistance / m_gameSetting.decriseFactor;
+        maxRadius = m_gameSetting.maxStartRadius - m_charManager.curretDistance / m_gameSetting.decriseFactor;
 
         // Once decriseRadius drops to or below minDecriseRadius it is clamped there; until then it
         // is recomputed from distance on each spawn.
@@ -586,7 +586,7 @@ public class planetManager : MonoBehaviour
         //планеты
         planet.name = "planet";
 
-        GameObject blick = (GameObject)GameObject.Instantiate(m_planetBlendPrefab);
+        GameObject blick = GameObject.Instantiate(m_planetBlendPrefab);
         blick.transform.parent = planet.transform;
         blick.transform.localPosition = new Vector3(0, 0, -0.5f);
         blick.name = "blick";
@@ -628,7 +628,7 @@ public class planetManager : MonoBehaviour
 
         for (int i = 0; i < _mainPlanet.GetComponent<planetSetting>().coinCount; ++i)
         {
-            GameObject coin = (GameObject)GameObject.Instantiate(prefabCoin);
+            GameObject coin = GameObject.Instantiate(prefabCoin);
             coin.name = "coin";
             coin.transform.parent = GameObject.Find("1-mid").GetComponent<Transform>();
             Vector3 newPos = new Vector3(); ;
