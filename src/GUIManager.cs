@@ -128,9 +128,9 @@ public partial class GUIManager : MonoBehaviour
 		m_buttonLock = GameObject.Find("lockButton");
 		m_buttonLock.SetActive(false);
 		
-		m_buttonBord = GameObject.Find("ButtonScores").gameObject;
-		m_buttonAch = GameObject.Find("ButtonAch").gameObject;
-		m_buttonScreenshot = GameObject.Find("ButtonShare").gameObject;
+		m_buttonBord = GameObject.Find("ButtonScores");
+		m_buttonAch = GameObject.Find("ButtonAch");
+		m_buttonScreenshot = GameObject.Find("ButtonShare");
 		m_charManagar = GameObject.Find("CharManager").GetComponent<CharManager>();
 		m_buttonShare = GameObject.Find("ButtonShare");
 		

@@ -7,7 +7,7 @@ public partial class GUIManager
 {
 	public void ShowScoreMenu()
 	{
-		GameObject.Find("ScoreMenu").transform.Find("Canvas").transform.localPosition = Vector3.zero;
+		GameObject.Find("ScoreMenu").transform.Find("Canvas").localPosition = Vector3.zero;
 		if (GameObject.Find("buttonPause"))
 		GameObject.Find("buttonPause").SetActive(false);
 		GameObject.Find("GUIManager").GetComponent<GUIManager>().ShowMenu();

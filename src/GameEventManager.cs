@@ -118,9 +118,9 @@ public partial class GameEventManager : MonoBehaviour {
 		buyChar.transform.SetParent(GameObject.Find("GameEventManager").transform);
 		buyChar.SetActive(false);
 
-		m_getGiftButton 	= GameObject.Find("giftButton").gameObject;
-		m_closeGiftButton 	= GameObject.Find("CloseGetGUI").gameObject;
-		m_textTimeToNextGift= GameObject.Find("TimeToNextGift").gameObject;
+		m_getGiftButton 	= GameObject.Find("giftButton");
+		m_closeGiftButton 	= GameObject.Find("CloseGetGUI");
+		m_textTimeToNextGift= GameObject.Find("TimeToNextGift");
 		m_textTimeToNextGift.transform.localPosition = new Vector3(m_textTimeToNextGift.transform.localPosition.x - 2000F, m_textTimeToNextGift.transform.localPosition.y, m_textTimeToNextGift.transform.localPosition.z);
 
 		m_coinCanvas 		= GameObject.Find("CoinCanvas");
@@ -208,11 +208,11 @@ public partial class GameEventManager : MonoBehaviour {
 		// video.
 		if (ts.TotalSeconds >= adsTimer && AdsManager.isLoaded ()) {
 			googleAnalytics.LogEvent (new EventHitBuilder().SetEventCategory("ads").SetEventAction("show"));
-			Vector3 tempPos = ads.transform.Find ("Canvas").gameObject.transform.localPosition;
+			Vector3 tempPos = ads.transform.Find ("Canvas").localPosition;
 			// Panels start with their canvas 800 units left and a flattened scale. UpdateMove then
 			// slides them in and unfolds them.
 			tempPos.x -= 800;
-			ads.transform.Find ("Canvas").gameObject.transform.localPosition = tempPos;
+			ads.transform.Find ("Canvas").localPosition = tempPos;
 			ads.transform.localScale = Vector3.one;
 			ads.SetActive (true);
 			// The flattened scale is set after SetActive, so the unfold always starts from 0.05
@@ -239,9 +239,9 @@ public partial class GameEventManager : MonoBehaviour {
 		// slots in m_arrEventPos.
 		if (m_arrEvent.Count < 3 && UnityEngine.Random.Range (0, 100) < chanceToShow) {
 			
-			Vector3 tempPos		= gift.transform.Find ("Canvas").gameObject.transform.localPosition;
+			Vector3 tempPos		= gift.transform.Find ("Canvas").localPosition;
 			tempPos.x 			= tempPos.x - 800;
-			gift.transform.Find ("Canvas").gameObject.transform.localPosition = tempPos;
+			gift.transform.Find ("Canvas").localPosition = tempPos;
 			gift.name 			= "eventGift";
 			gift.SetActive (true);
 			gift.transform.localScale = new Vector3 (1, 0.05F, 1);
@@ -256,9 +256,9 @@ public partial class GameEventManager : MonoBehaviour {
 
 		//show like
 		if (m_arrEvent.Count < 3 && !GameControl.gameData.m_isLiked && GameObject.Find ("CharManager").GetComponent<CharManager> ().curretDistance > GameControl.gameData.m_distanceMax * 0.75F && GameObject.Find ("CharManager").GetComponent<CharManager> ().curretDistance > 100) {
-			Vector3 tempPos 	= like.transform.Find ("Canvas").gameObject.transform.localPosition;
+			Vector3 tempPos 	= like.transform.Find ("Canvas").localPosition;
 			tempPos.x 			= tempPos.x - 800;
-			like.transform.Find ("Canvas").gameObject.transform.localPosition = tempPos;
+			like.transform.Find ("Canvas").localPosition = tempPos;
 			like.SetActive (true);
 			like.transform.localScale = new Vector3 (1, 0.05F, 1);
 			m_arrEvent.Add (like);
@@ -283,9 +283,9 @@ public partial class GameEventManager : MonoBehaviour {
 			lottery.transform.localPosition = new Vector3 (0, pos.y, 0);
 		} else {
 			lottery.transform.localPosition 	= new Vector3 (0, 0, 0);
-			Vector3 tempPos 					= lottery.transform.Find ("Canvas").gameObject.transform.localPosition;
+			Vector3 tempPos 					= lottery.transform.Find ("Canvas").localPosition;
 			tempPos.x 							= -800;
-			lottery.transform.Find ("Canvas").gameObject.transform.localPosition = tempPos;
+			lottery.transform.Find ("Canvas").localPosition = tempPos;
 		}
 		lottery.name 										= "lottery";
 		lottery.transform.localScale 						= new Vector3 (1, 0.05F, 1);
@@ -311,7 +311,7 @@ public partial class GameEventManager : MonoBehaviour {
 		// On the notification path, Init may not have run, so the references it fills are looked
 		// up here instead.
 		if (_fromNotification) {
-			m_closeGiftButton 	= GameObject.Find("CloseGetGUI").gameObject;
+			m_closeGiftButton 	= GameObject.Find("CloseGetGUI");
 			m_giftGUI 			= GameObject.Find ("GiftGUI");
 			m_ingameElemToHide 	= GameObject.Find ("IngameMenu").transform.Find ("toHide").gameObject;
 			m_leftGUI 			= GameObject.Find ("leftBack");
@@ -482,7 +482,7 @@ public partial class GameEventManager : MonoBehaviour {
 		List<GameObject> charList = CharManager.m_arrCharacter;
 		buyChar.transform.Find ("Canvas").localPosition = new Vector3 (-800, 33, 0);
 		buyChar.transform.localScale 						= Vector3.one;
-		buyChar.gameObject.SetActive (true);
+		buyChar.SetActive (true);
 		buyChar.transform.localScale 						= new Vector3 (1, 0.05F, 1);
 
 		m_arrEvent.Add (buyChar);
@@ -493,7 +493,7 @@ public partial class GameEventManager : MonoBehaviour {
 		} else {
 			tempChar = Instantiate (charList [_index]);
 		}
-		tempChar.transform.parent 							= buyChar.transform.Find ("Canvas").Find("ImagePlace").transform;
+		tempChar.transform.parent 							= buyChar.transform.Find ("Canvas").Find("ImagePlace");
 		ChangeLayerAndPartSystem (tempChar, "1");
 		tempChar.transform.localPosition 					= Vector3.zero;
 		// The x scale is used for both axes, so the preview is uniform at twice its width scale.
@@ -510,7 +510,7 @@ public partial class GameEventManager : MonoBehaviour {
 				CharManager.m_lastChance 			= false;
 				m_addCoint 					 	   *= 3;
 				coinBonus.GetComponent<Text>().text 			= Localization.GetText("last_chance", Language.NULL) + " " + Localization.GetText("get", Language.NULL) + " " + m_addCoint.ToString () + " " + Localization.GetText("coin", Language.NULL);
-				m_bonusPos 						  = buyChar.transform.Find ("Canvas").Find ("CoinBonus").gameObject.transform.localPosition;
+				m_bonusPos 						  = buyChar.transform.Find ("Canvas").Find ("CoinBonus").localPosition;
 				buyChar.transform.Find ("Canvas").Find ("CoinBonus").GetComponent<Text>().color = Color.red;
 				m_isUpdateBonus					  = true;
 			} else {
@@ -532,7 +532,7 @@ public partial class GameEventManager : MonoBehaviour {
 			// position each frame while the offer is up.
 			m_tempBonusPos.x = Random.Range(m_bonusPos.x - 1, m_bonusPos.x + 2);
 			m_tempBonusPos.y = Random.Range(m_bonusPos.y - 1, m_bonusPos.y + 2);
-			buyChar.transform.Find ("Canvas").Find ("CoinBonus").gameObject.transform.localPosition = m_tempBonusPos;
+			buyChar.transform.Find ("Canvas").Find ("CoinBonus").localPosition = m_tempBonusPos;
 		}
 	}
 	//----------------------------------------------------------
@@ -571,16 +571,16 @@ public partial class GameEventManager : MonoBehaviour {
 			} else {
 				tempChar 									= CharPool.GetChar (closedChar [random].GetComponent<CharData> ().m_index);
 			}
-			tempChar.transform.SetParent (tempTry.transform.Find("ImagePlace").transform);
+			tempChar.transform.SetParent (tempTry.transform.Find("ImagePlace"));
 			ChangeLayerAndPartSystem (tempChar, "1");
 			tempChar.transform.localPosition 				= Vector3.zero;
 			tempChar.transform.localScale 					= new Vector3 (tempChar.transform.localScale.x * 1.5f, tempChar.transform.localScale.x * 1.5f, 1F);
 			closedChar.RemoveAt (random);
 		}
 		tempTryMain.transform.localScale 					= new Vector3 (1, 0.05F, 1);
-		Vector3 tempPos 									= tempTryMain.transform.Find("Canvas").gameObject.transform.localPosition;
+		Vector3 tempPos 									= tempTryMain.transform.Find("Canvas").localPosition;
 		tempPos.x 											= tempPos.x - 800;
-		tempTryMain.transform.Find("Canvas").gameObject.transform.localPosition = tempPos;
+		tempTryMain.transform.Find("Canvas").localPosition = tempPos;
 		m_arrEvent.Add (tempTryMain);
 
 		m_isCreateTryChar 									= true;
@@ -812,7 +812,7 @@ public partial class GameEventManager : MonoBehaviour {
 			GameControl.Save ();
 			m_lotteryCharGUI.transform.Find ("isNew").gameObject.GetComponent<Text>().text= Localization.GetText("new", Language.NULL);
 			m_confettiWinChar.SetActive (true);
-			m_confettiWinChar.transform.transform.position = new Vector3(0, m_confettiWinChar.transform.transform.position.y, m_confettiWinChar.transform.transform.position.z);
+			m_confettiWinChar.transform.position = new Vector3(0, m_confettiWinChar.transform.position.y, m_confettiWinChar.transform.position.z);
 			m_confettiWinChar.GetComponent<ParticleSystem>().Play();
 			if (GameObject.Find("CharManager").GetComponent<CharManager>().GetOpenedChar().Count == 3) {
 				Social.ReportProgress("ACHIEVEMENT_THREE_CHARS_ID", 100.0f, (bool success) => {});
@@ -822,7 +822,7 @@ public partial class GameEventManager : MonoBehaviour {
 			}
 		} else {
 			m_lotteryCharGUI.transform.Find ("isNew").gameObject.GetComponent<Text>().text =Localization.GetText("try_again", Language.NULL);
-			m_confettiWinChar.transform.transform.position = new Vector3(-20, m_confettiWinChar.transform.transform.position.y, m_confettiWinChar.transform.transform.position.z);
+			m_confettiWinChar.transform.position = new Vector3(-20, m_confettiWinChar.transform.position.y, m_confettiWinChar.transform.position.z);
 		}
 
 		// When another roll cannot be paid, the replay button is disabled and the lottery panel is

@@ -51,7 +51,7 @@ public class movingManager : MonoBehaviour {
 	{
 		// The photo camera tracks the character even while camera updates are off.
 		m_photoCamPos.Set(charTransform.position.x, charTransform.position.y,0);
-		cameraPhotoCamera.transform.position = m_photoCamPos;
+		cameraPhotoCamera.position = m_photoCamPos;
 		if(!m_isUpdateCamera){
 			return;
 		}
