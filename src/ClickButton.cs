@@ -45,15 +45,13 @@ public class ClickButton : MonoBehaviour {
     /// </summary>
     void OnMouseUp(UnityEngine.EventSystems.BaseEventData _data)
     {
-        AudioClip _clip = Sounds.clickUp;
-        m_audioSource.clip = _clip;
+        m_audioSource.clip = Sounds.clickUp;
         m_audioSource.Play();
     }
 
     void OnMouseDown(UnityEngine.EventSystems.BaseEventData _data)
     {
-        AudioClip _clip = Sounds.clickDown;
-        m_audioSource.clip = _clip;
+        m_audioSource.clip = Sounds.clickDown;
         m_audioSource.Play();
     }
 

@@ -509,8 +509,6 @@ public partial class GUIManager
 				// canvas.
 				if (Mathf.Abs(m_tempChar.transform.position.x - Camera.main.ScreenToWorldPoint(new Vector3(cameraSize.x/2, 0)).x) < 0.5)
 				{
-					float delta = Mathf.Abs(m_tempChar.transform.position.x - Camera.main.ScreenToWorldPoint(new Vector3(cameraSize.x/2, 0)).x);
-				
 					m_scaleVec.x = m_originScale * 2;
 					m_scaleVec.y = m_originScale * 2;
 					m_scaleVec.z = 1;
@@ -687,8 +685,7 @@ public partial class GUIManager
 			}
 			
 			m_buttonBuy.transform.Find("price").gameObject.SetActive(true);
-			Text temptext = m_buttonBuy.GetComponent<RectTransform>().Find("price").gameObject.GetComponent<Text>();
-			temptext.text = Purchaser.GetPrice(m_arrChar[m_indexCharInCenter].GetComponent<CharData>().m_name);
+			m_buttonBuy.GetComponent<RectTransform>().Find("price").gameObject.GetComponent<Text>().text = Purchaser.GetPrice(m_arrChar[m_indexCharInCenter].GetComponent<CharData>().m_name);
 		}
 		
 		// The character at index 0 can never be shared.

@@ -781,8 +781,7 @@ public partial class GameEventManager : MonoBehaviour {
 		m_isPlaying 										= true;
 		m_lotteryButtonBack.transform.parent.position 		= new Vector3 (-2000, 0, 0);
 		m_lotteryRollButton.transform.localPosition 		= new Vector3 (-2000, m_lotteryRollButton.transform.localPosition.y, m_lotteryRollButton.transform.localPosition.z);
-		Animator animator 									= GameObject.Find ("machine").GetComponent<Animator>();
-		animator.SetTrigger ("isActive");
+		GameObject.Find ("machine").GetComponent<Animator>().SetTrigger ("isActive");
 		// The cost is taken when the roll starts, before the result is known.
 		CharManager.coin 			 	   	   			   -= GameSetting.lotteryCost;
 		Camera.main.GetComponent<AudioSource> ().clip 		= Sounds.lottery;

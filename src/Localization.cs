@@ -76,7 +76,6 @@ public class Localization : MonoBehaviour {
 		XmlNodeList rowNodes = tableNode.ChildNodes;
 		XmlNodeList rowCells = null; 
 		XmlNode rowNode = null;
-		int c = 1;
 		ouih = rowNodes.Count;
 		for(int j=0; j<ouih; j++){
 			rowNode = rowNodes.Item(j);

@@ -15,7 +15,6 @@ public class moveSun : MonoBehaviour {
 		m_charTransform = GameObject.Find("character").transform;
 		m_sunPos = m_sunTransform.position;
 		m_gameSetting = GameObject.Find("GameSetting").GetComponent<GameSetting>();
-		float _sunSize = gameObject.transform.localScale.x*((float)Screen.width/(float)Screen.height);
 	}
 	void FixedUpdate () {
 		if(!m_gameSetting.isGameStart){

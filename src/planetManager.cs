@@ -565,8 +565,6 @@ public class planetManager : MonoBehaviour
         int rand = UnityEngine.Random.Range(0, m_planetTextures.Count);
         planet.GetComponent<MeshRenderer>().material.mainTexture = m_planetTextures[rand];
 
-        int count = 0;
-
 
         // At least three colours are needed, since indices 0 to 2 feed the shader's three colour
         // channels.
@@ -631,7 +629,7 @@ public class planetManager : MonoBehaviour
             GameObject coin = GameObject.Instantiate(prefabCoin);
             coin.name = "coin";
             coin.transform.parent = GameObject.Find("1-mid").GetComponent<Transform>();
-            Vector3 newPos = new Vector3(); ;
+            Vector3 newPos = new Vector3();
 
             float newAngle = (360 / _mainPlanet.GetComponent<planetSetting>().coinCount) * i * UnityEngine.Mathf.Deg2Rad;
             float newRadius = _mainPlanet.GetComponent<planetSetting>().radius + m_gameSetting.distansToCoin;
