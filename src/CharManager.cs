@@ -115,7 +115,7 @@ public class CharManager : MonoBehaviour {
         SetCharacterData();
 
         SetCharacter(m_indexCharacter);
-        Sounds.Music("menu");
+        Sounds.Music(Sounds.MENU);
     }
 
     // Update is called once per frame
@@ -203,8 +203,8 @@ public class CharManager : MonoBehaviour {
             Social.ReportProgress("ACHIEVEMENT_ID_DISTANCE_300", 100.0, (bool success) => { });
         }
 
-        m_soundManaget.StopSound(-1);
-        Sounds.Music("menu");
+        m_soundManaget.StopSound(SoundManger.ANY);
+        Sounds.Music(Sounds.MENU);
 
         m_isDead = true;
         
@@ -222,12 +222,12 @@ public class CharManager : MonoBehaviour {
         }
         GameControl.Save();
 
-		AnimatorManager.SetState ("isPartUp", false);
+		AnimatorManager.SetState (AnimatorManager.UP, false);
 
-		AnimatorManager.SetState("isDead", true);
+		AnimatorManager.SetState(AnimatorManager.DEAD, true);
 		GameObject.Find ("GameSetting").GetComponent<GameSetting> ().isStopUpdate = true;
 
-        characterAnim.GetComponent<Animator>().SetBool("isDead", true);
+        characterAnim.GetComponent<Animator>().SetBool(AnimatorManager.DEAD, true);
 		GameObject.Find ("PlanetManager").GetComponent<planetManager> ().ForcedFreez ();
 
 		SetKinematic (false);
@@ -252,11 +252,11 @@ public class CharManager : MonoBehaviour {
 
 
 
-        // Sound 6 is for a death by the sun, sound 4 for any other death.
+        // The sun has its own death sound; every other death plays the common one.
         if(_name != "sun")
-            m_soundManaget.PlaySound(4);
+            m_soundManaget.PlaySound(SoundManger.DEAD);
         else
-            m_soundManaget.PlaySound(6);
+            m_soundManaget.PlaySound(SoundManger.SUN_DEAD);
 
         // The trail fade runs from Update on the next frame, not inside Dead.
         m_updatetrailOff = true;
@@ -365,13 +365,13 @@ public class CharManager : MonoBehaviour {
         {
             // Scared begins within 10 units of the sun and ends past 11; the gap stops the state
             // flipping at the edge.
-            if(m_character.transform.position.x - m_sun.transform.position.x < 10f && AnimatorManager.currentState == "nomal")
+            if(m_character.transform.position.x - m_sun.transform.position.x < 10f && AnimatorManager.currentState == AnimatorManager.NORMAL)
             {
-                AnimatorManager.SetState("isScared", true);
+                AnimatorManager.SetState(AnimatorManager.SCARED, true);
                 moveSun.Approach(true);
                 m_isScared = true;
 
-                m_soundManaget.PlaySound(5);
+                m_soundManaget.PlaySound(SoundManger.SCARE);
             }
         }
 
@@ -381,10 +381,10 @@ public class CharManager : MonoBehaviour {
             {
                 m_isScared = false;
 
-                AnimatorManager.SetState("isScared", false);
+                AnimatorManager.SetState(AnimatorManager.SCARED, false);
                 moveSun.Approach(false);
 
-                m_soundManaget.StopSound(5);
+                m_soundManaget.StopSound(SoundManger.SCARE);
             }
         }
     }

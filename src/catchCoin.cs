@@ -16,7 +16,7 @@ public class catchCoin : MonoBehaviour {
             Destroy (otherCollider.gameObject);
             CharManager.coin += 1;
             if (!GameObject.Find("CharManager").GetComponent<CharManager>().isScared)
-                AnimatorManager.SetState("isGetCoin", true);
+                AnimatorManager.SetState(AnimatorManager.GET_COIN, true);
         }
 	}
 }

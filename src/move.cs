@@ -51,9 +51,9 @@ public class move : MonoBehaviour {
 						m_clickUpEmulate = false;
 						m_clickDownEmulate = false;
 						m_guiManager.DeleteHand();
-						m_charManager.PlaySound(3);
+						m_charManager.PlaySound(SoundManger.MAIN);
 						m_charManager.CharngeAnimationChar(m_charManager.characterAnim.transform.parent.gameObject,true);
-						Sounds.Music("game");
+						Sounds.Music(Sounds.GAME);
 						speed.x = 1;
 						googleAnalytics.LogScreen("Game");
 					}
@@ -61,9 +61,9 @@ public class move : MonoBehaviour {
 					m_gameSetting.isFlyUp = null;
 					m_chaneAngle = m_angle;
 					m_charManager.characterAnim.GetComponent<Animator>().SetBool("isUp",true);
-					AnimatorManager.SetState("isPartUp",true);
-					m_soudManager.StopSound(2);
-					m_soudManager.PlaySound(0);
+					AnimatorManager.SetState(AnimatorManager.UP,true);
+					m_soudManager.StopSound(SoundManger.FLYING_DOWN_LOOP);
+					m_soudManager.PlaySound(SoundManger.FLYING_UP);
 				}
 			}
 
@@ -72,9 +72,9 @@ public class move : MonoBehaviour {
 					m_gameSetting.isFlyUp = null;
 					m_chaneAngle = -m_angle;
 					m_charManager.characterAnim.GetComponent<Animator>().SetBool("isUp",false);
-					AnimatorManager.SetState("isPartUp",false);
-					m_soudManager.StopSound(0);
-					m_soudManager.PlaySound(2);
+					AnimatorManager.SetState(AnimatorManager.UP,false);
+					m_soudManager.StopSound(SoundManger.FLYING_UP);
+					m_soudManager.PlaySound(SoundManger.FLYING_DOWN_LOOP);
 				}
 			}
 			}
