@@ -18,12 +18,11 @@ public class planetMesh : MonoBehaviour {
 		billowPos.y = 0.5f;
 		float Mnozh = Random.Range(4,10);
 
-		// The centre is white and the rim is black (line 29), so the vertex colour fades toward
-		// the edge.
+		// The centre is white and the rim is black, so the vertex colour fades toward the edge.
 		UvArray[numEdge] = new Vector2(billowPos.x, billowPos.y);
 		colorArray[numEdge] = new Color(1,1,1);
 		for (int i = 0; i < numEdge; i++) {
-		  verticesArray[i]= new Vector2(radius*Mathf.Cos(i*2*3.1415927f/numEdge), radius*Mathf.Sin(i*2*3.1415927f/numEdge));
+		  verticesArray[i]= new Vector2(radius*Mathf.Cos(i*2*Mathf.PI/numEdge), radius*Mathf.Sin(i*2*Mathf.PI/numEdge));
 		  trianglesArray[i*3+0]=numEdge;
 			// The modulo closes the fan: the last triangle wraps back to vertex 0.
 			trianglesArray[i*3+1]=(i+1)%numEdge;
