@@ -19,7 +19,7 @@ public class AnimatorManager : MonoBehaviour
 	private static bool m_isUp = false;
 	private int m_countChild;
 	private CharManager m_charManager;
-	private static AnimatorOverrideController c = null;
+	private static AnimatorOverrideController m_overrideController = null;
 	private Animator anim;
 
 	public AnimatorManager() 
@@ -194,12 +194,12 @@ public class AnimatorManager : MonoBehaviour
 
 		// Only override controllers are checked; a plain controller always counts as lacking the
 		// up animation.
-		c = m_arrAnim[_index].runtimeAnimatorController as AnimatorOverrideController;
-		if(c != null)
+		m_overrideController = m_arrAnim[_index].runtimeAnimatorController as AnimatorOverrideController;
+		if(m_overrideController != null)
 		{
-			int sayCount = c.clips.Length;
-			AnimationClipPair[] animationClipPairs = c.clips;
-			for(int i=0; i<sayCount; i++)
+			int clipCount = m_overrideController.clips.Length;
+			AnimationClipPair[] animationClipPairs = m_overrideController.clips;
+			for(int i=0; i<clipCount; i++)
 			{
 				if(animationClipPairs[i].originalClip.name == "fakePartUp")
 				{

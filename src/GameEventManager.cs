@@ -591,7 +591,7 @@ public partial class GameEventManager : MonoBehaviour {
 	/// Unity's built-in UI layer, and sprites get the given sorting layer plus an order offset.
 	/// Particle and trail components are removed.
 	/// </summary>
-	static void ChangeLayerAndPartSystem(GameObject _parent, string _layer, int _addOrderInlfayer = 0){
+	static void ChangeLayerAndPartSystem(GameObject _parent, string _layer, int _addOrderInLayer = 0){
 		for (int i = 0; i < _parent.transform.childCount; i++) {
 			// The child is held in a shared static field, which is reassigned before each
 			// recursive call, so it is only valid until the next iteration.
@@ -600,7 +600,7 @@ public partial class GameEventManager : MonoBehaviour {
 			if (m_tempChild.GetComponent<SpriteRenderer> ()) {
 				m_tempChild.GetComponent<SpriteRenderer> ().sortingLayerName = _layer;
 				SpriteRenderer tempRenderer 		= m_tempChild.GetComponent<SpriteRenderer> ();
-				tempRenderer.sortingOrder = tempRenderer.sortingOrder + _addOrderInlfayer;
+				tempRenderer.sortingOrder = tempRenderer.sortingOrder + _addOrderInLayer;
 			}
 			if (m_tempChild.GetComponent<ParticleSystem> ()) {
 				Destroy (m_tempChild.GetComponent<ParticleSystem> ());
@@ -608,7 +608,7 @@ public partial class GameEventManager : MonoBehaviour {
 			if (m_tempChild.GetComponent<TrailRenderer> ()) {
 				Destroy (m_tempChild.GetComponent<TrailRenderer> ());
 			}
-			ChangeLayerAndPartSystem (m_tempChild, _layer, _addOrderInlfayer);
+			ChangeLayerAndPartSystem (m_tempChild, _layer, _addOrderInLayer);
 		}
 	}
 

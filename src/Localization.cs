@@ -56,9 +56,9 @@ public class Localization : MonoBehaviour {
 	static void FillDictionary(){
 		XmlNodeList nodes = xmlDoc.DocumentElement.ChildNodes;
 		XmlNode worksheetNode = null;
-		int ouih = nodes.Count;
+		int count = nodes.Count;
 		XmlNode node = null;
-		for(int i=0; i<ouih; i++){
+		for(int i=0; i<count; i++){
 			node = nodes.Item(i);
 			// If several worksheets exist, the last one wins; a missing one throws below.
 			if(node.Name == "ss:Worksheet"){
@@ -66,8 +66,8 @@ public class Localization : MonoBehaviour {
 			}
 		}
 		XmlNode tableNode  = null;
-		ouih = worksheetNode.ChildNodes.Count;
-		for(int i=0; i<ouih; i++){
+		count = worksheetNode.ChildNodes.Count;
+		for(int i=0; i<count; i++){
 			node = worksheetNode.ChildNodes.Item(i);
 			if(node.Name == "Table"){
 				tableNode = node;
@@ -76,8 +76,8 @@ public class Localization : MonoBehaviour {
 		XmlNodeList rowNodes = tableNode.ChildNodes;
 		XmlNodeList rowCells = null; 
 		XmlNode rowNode = null;
-		ouih = rowNodes.Count;
-		for(int j=0; j<ouih; j++){
+		count = rowNodes.Count;
+		for(int j=0; j<count; j++){
 			rowNode = rowNodes.Item(j);
 			if(rowNode.Name == "Row"){
 				rowCells = rowNode.ChildNodes;

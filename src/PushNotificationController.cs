@@ -18,7 +18,7 @@ public class PushNotificationController : MonoBehaviour {
 	void Awake () { 
       OneSignal.Init ("YOUR_ONESIGNAL_APP_ID", "YOUR_GOOGLE_PROJECT_NUMBER", HandleNotification);
       OneSignal.EnableNotificationsWhenActive(true);
-      someMethod ();
+      RequestIds ();
 	}
 
     static string oneSignalDebugMessage;
@@ -35,12 +35,12 @@ public class PushNotificationController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The ids arrive asynchronously in CreateNotification.
+    /// The ids arrive asynchronously in HandleIdsAvailable.
     /// </summary>
-    void someMethod()  {
-         OneSignal.GetIdsAvailable(CreateNotification);
+    void RequestIds()  {
+         OneSignal.GetIdsAvailable(HandleIdsAvailable);
     }
-    void CreateNotification (string userID, string pushToken) {
+    void HandleIdsAvailable (string userID, string pushToken) {
 
         // Gift and Hours24 address their notifications to this id, so they depend on this callback
         // having run.

@@ -107,7 +107,7 @@ public class planetManager : MonoBehaviour
     /// Filled by SaveSomePlanetToNextLoad and emptied by DeleteOnRestart; it is static because the
     /// save call is static and happens before the scene reloads.
     /// </summary>
-    public static List<GameObject> m_indexToDelete = new List<GameObject>();
+    public static List<GameObject> m_planetsToDelete = new List<GameObject>();
 
     /// <summary>
     /// Static so it survives the reload; DeleteOnRestart sets it false, after which Start skips the
@@ -740,8 +740,8 @@ public class planetManager : MonoBehaviour
     {
         for (int i = 0; i < planets[_index].GetComponent<planetSetting>().GetCoins().Count; ++i)
         {
-            GameObject planet = planets[_index].GetComponent<planetSetting>().GetCoins()[i];
-            m_arrCoins.Remove(planet);
+            GameObject coin = planets[_index].GetComponent<planetSetting>().GetCoins()[i];
+            m_arrCoins.Remove(coin);
             Destroy(planets[_index].GetComponent<planetSetting>().GetCoins()[i]);
         }
 
@@ -945,32 +945,32 @@ public class planetManager : MonoBehaviour
         float scale = 0;
         for (int i = 0; i < spritesCount; ++i)
         {
-            GameObject tree = new GameObject();
-            tree.AddComponent<SpriteRenderer>();
-            tree.GetComponent<SpriteRenderer>().sprite = m_arrCloudsSprite[UnityEngine.Random.Range(0, m_arrCloudsSprite.Count)];
-            tree.GetComponent<SpriteRenderer>().sortingOrder = 0;
-            tree.transform.name = "cloud" + i;
-            tree.transform.parent = _planet.transform;
+            GameObject cloud = new GameObject();
+            cloud.AddComponent<SpriteRenderer>();
+            cloud.GetComponent<SpriteRenderer>().sprite = m_arrCloudsSprite[UnityEngine.Random.Range(0, m_arrCloudsSprite.Count)];
+            cloud.GetComponent<SpriteRenderer>().sortingOrder = 0;
+            cloud.transform.name = "cloud" + i;
+            cloud.transform.parent = _planet.transform;
 
             scale = UnityEngine.Random.Range(0.5f, 1f);
 
-            tree.transform.localScale = new Vector3(scale / _planet.transform.localScale.x, scale / _planet.transform.localScale.y, 1);
+            cloud.transform.localScale = new Vector3(scale / _planet.transform.localScale.x, scale / _planet.transform.localScale.y, 1);
             // Clouds go behind the planet at z 11 and up, the reverse of trees.
-            tree.transform.position = new Vector3(_planet.transform.position.x, _planet.transform.position.y, 11f + (float)i / 100);
+            cloud.transform.position = new Vector3(_planet.transform.position.x, _planet.transform.position.y, 11f + (float)i / 100);
 
             float newAngle = offset * UnityEngine.Mathf.Deg2Rad;
             offset += UnityEngine.Random.Range(30, 80);
-            float newRadius = (_planet.GetComponent<planetSetting>().radius + tree.GetComponent<Renderer>().bounds.size.y / 3);
+            float newRadius = (_planet.GetComponent<planetSetting>().radius + cloud.GetComponent<Renderer>().bounds.size.y / 3);
 
-            treePos.z = tree.transform.position.z;
+            treePos.z = cloud.transform.position.z;
             treePos.x = _planet.transform.position.x + newRadius * UnityEngine.Mathf.Cos(newAngle);
             treePos.y = _planet.transform.position.y + newRadius * UnityEngine.Mathf.Sin(newAngle);
 
-            tree.transform.position = treePos;
+            cloud.transform.position = treePos;
 
-            tree.transform.Rotate(new Vector3(0, 0, newAngle * UnityEngine.Mathf.Rad2Deg - 90));
+            cloud.transform.Rotate(new Vector3(0, 0, newAngle * UnityEngine.Mathf.Rad2Deg - 90));
 
-            _planet.GetComponent<planetSetting>().AddCloud(tree, newAngle);
+            _planet.GetComponent<planetSetting>().AddCloud(cloud, newAngle);
         }
     }
 
@@ -1018,7 +1018,7 @@ public class planetManager : MonoBehaviour
             }
             else
             {
-                m_indexToDelete.Add(planets[i]);
+                m_planetsToDelete.Add(planets[i]);
             }
         }
     }
@@ -1026,13 +1026,13 @@ public class planetManager : MonoBehaviour
     public void DeleteOnRestart()
     {
         m_isFirstGame = false;
-        for (int i = 0; i < m_indexToDelete.Count; ++i)
+        for (int i = 0; i < m_planetsToDelete.Count; ++i)
         {
-            planets.Remove(m_indexToDelete[i]);
-            Destroy(m_indexToDelete[i]);
+            planets.Remove(m_planetsToDelete[i]);
+            Destroy(m_planetsToDelete[i]);
         }
-        m_indexToDelete.Clear();
-        m_indexToDelete = new List<GameObject>();
+        m_planetsToDelete.Clear();
+        m_planetsToDelete = new List<GameObject>();
     }
 
     public void MovePlanetToStartPos()
