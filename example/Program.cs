@@ -1,5 +1,5 @@
 // The host that starts the game: it sets up the engine stand-in from the command line, loads the
-// scene and turns typed commands into frames and input. See ../shared/JOBS.md for the commands.
+// scene and turns typed commands into frames and input. See README.md for the commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
